@@ -1,0 +1,32 @@
+using UnityEngine;
+
+/// <summary>
+/// Turret health; ten collisions with objects tagged "bullet" destroy it and spawn an explosion.
+/// </summary>
+public class 炮台爆炸 : MonoBehaviour
+{
+    public GameObject explosion;
+    private float hp = 10;
+    // Start is called before the first frame update
+    void Start()
+    {
+        
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        if(hp<=0)
+        {
+            GameObject explosion_clone = Instantiate(explosion, transform.position, transform.rotation);
+            Destroy(gameObject);
+        }
+    }
+    private void OnCollisionEnter2D(Collision2D collision)
+    {
+        if (collision.gameObject.tag == "bullet")
+        {
+            hp--;
+        }
+    }
+}
