@@ -100,7 +100,7 @@ namespace UnityEngine
                 if (entry.at > Time.time) continue;
                 destroying.Remove(entry);
                 entry.obj.destroyed = true;
-                if (entry.obj is GameObject gameObject) objects.Remove(gameObject);
+                if (entry.obj is GameObject gameObject && objects.Remove(gameObject)) gameObject.End();
             }
             if (SceneManager.loading != null) Enter(SceneManager.loading);
         }
@@ -124,7 +124,7 @@ namespace UnityEngine
 
         static void Enter(string scene)
         {
-            foreach (var obj in objects) obj.destroyed = true;
+            foreach (var obj in objects) obj.End();
             objects.Clear();
             destroying.Clear();
             SceneManager.active = new Scene { name = scene };

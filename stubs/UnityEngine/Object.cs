@@ -55,6 +55,8 @@ namespace UnityEngine
 
         public void SetActive(bool value) => activeSelf = value;
 
+        public static GameObject[] FindGameObjectsWithTag(string tag) => PlayerLoop.objects.FindAll(obj => obj.activeSelf && obj.tag == tag).ToArray();
+
         public T GetComponent<T>()
         {
             foreach (var component in components)
@@ -65,6 +67,13 @@ namespace UnityEngine
         }
 
         public T AddComponent<T>() where T : Component, new() => (T)Attach(new T());
+
+        /// <summary>Ends the object with its components.</summary>
+        internal void End()
+        {
+            destroyed = true;
+            foreach (var component in components) component.destroyed = true;
+        }
 
         internal Component Attach(Component component)
         {
