@@ -227,15 +227,15 @@ public class 新血姬player : MonoBehaviour
                 gravity = 25;
             }
             
-            // The attack, and its invincibility, ends at step 38; the timer wraps after 40 so a
-            // new attack starts clean.
+            // The attack, and its invincibility, ends at step 38; the timer then wraps so a new
+            // attack starts clean.
             if (atk_timer == 38)
             {
                 is_invincible = false;
                 is_atk = false;
                 gravity = 50;
             }
-            if(atk_timer>40)
+            if(atk_timer>=38)
             {
                 atk_timer = 0;
             }
@@ -255,13 +255,13 @@ public class 新血姬player : MonoBehaviour
             {
                 rb.velocity = new Vector2(rb.velocity.x + 15 * _scale.x, rb.velocity.y*0.1f) ;
             }
-            // The dash ends at step 18; the timer wraps after 18.
+            // The dash ends at step 18; the timer then wraps so a new dash starts clean.
             if(flash_timer == 18)
             {
                 is_flash = false;
                 is_invincible = false;
             }
-            if(flash_timer>18)
+            if(flash_timer>=18)
             {
                 flash_timer = 0;
             }
