@@ -11,11 +11,16 @@ public static class save_system
 
     public static player_data load_player()
     {
-        return JsonSerializer.Deserialize<player_data>(File.ReadAllText(Path.Combine(Application.persistentDataPath, "player.json")), options);
+        return load<player_data>("player.json");
     }
 
     public static language_data load_Language()
     {
-        return JsonSerializer.Deserialize<language_data>(File.ReadAllText(Path.Combine(Application.persistentDataPath, "language.json")), options);
+        return load<language_data>("language.json");
+    }
+
+    private static T load<T>(string file)
+    {
+        return JsonSerializer.Deserialize<T>(File.ReadAllText(Path.Combine(Application.persistentDataPath, file)), options);
     }
 }
