@@ -53,8 +53,7 @@ public class 最终boss对话 : MonoBehaviour
         //检测语言
         if(language == "Chinese")
         {
-            textbox.text = texts_Chinese[index];
-            if (index == (texts_Chinese.Length) - 1)
+            if (index == texts_Chinese.Length)
             {
                 can_talk = false;
                 Time.timeScale = 1f;
@@ -65,12 +64,12 @@ public class 最终boss对话 : MonoBehaviour
                 end_dark.SetActive(true);
                 Destroy(this.gameObject);
             }
+            textbox.text = texts_Chinese[index];
             
         }
         if (language == "English")
         {
-            textbox.text = texts_English[index];
-            if (index == (texts_English.Length) - 1)
+            if (index == texts_English.Length)
             {
                 can_talk = false;
                 Time.timeScale = 1f;
@@ -81,12 +80,12 @@ public class 最终boss对话 : MonoBehaviour
                 end_dark.SetActive(true);
                 Destroy(this.gameObject);
             }
+            textbox.text = texts_English[index];
             
         }
         if (language == "Japanese")
         {
-            textbox.text = texts_Japanese[index];
-            if (index == (texts_Japanese.Length) - 1)
+            if (index == texts_Japanese.Length)
             {
                 can_talk = false;
                 Time.timeScale = 1f;
@@ -97,6 +96,7 @@ public class 最终boss对话 : MonoBehaviour
                 end_dark.SetActive(true);
                 Destroy(this.gameObject);
             }
+            textbox.text = texts_Japanese[index];
         }
     }
     /// <summary>

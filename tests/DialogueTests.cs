@@ -97,6 +97,10 @@ public class DialogueTests
         Assert.Equal(lines + "2", talker.textbox.text);
         Input.PressMouseButton(0);
         PlayerLoop.Step();
+        Assert.Equal(lines + "3", talker.textbox.text);
+        Assert.True(talker.canvas.activeSelf);
+        Input.PressMouseButton(0);
+        PlayerLoop.Step();
         Assert.Equal(1, Time.timeScale);
         Assert.False(talker.canvas.activeSelf);
         Assert.False(talker.sign.activeSelf);
