@@ -183,6 +183,11 @@ public class 玩家控制 : MonoBehaviour
             }
             
         }
+        // A key press lasts one frame, so P is read here in Update; it does nothing while time is paused.
+        if(Input.GetKeyDown(KeyCode.P)&&Time.timeScale==1)
+        {
+            SceneManager.LoadScene(SceneManager.GetActiveScene().name);
+        }
 
     }
     void OnCollisionEnter2D(Collision2D collision)
@@ -253,10 +258,6 @@ public class 玩家控制 : MonoBehaviour
         }
         
         
-        if(Input.GetKeyDown(KeyCode.P))
-        {
-            SceneManager.LoadScene(SceneManager.GetActiveScene().name);
-        }
 
 
         if (is_knife == false)
