@@ -72,6 +72,8 @@ public class 新血姬player : MonoBehaviour
         }
         if(is_dead == false)
         {
+            // As for the jump's end below, the player is on the ground when vertical speed is zero.
+            is_grounded = rb.velocity.y == 0;
             if (direction > 0 && is_jump==false && is_atk==false && is_grounded && is_flash==false &&is_block==false)
             {
                 ChangeAnimationState (player_run);
