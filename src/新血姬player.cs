@@ -173,7 +173,7 @@ public class 新血姬player : MonoBehaviour
 
                     if (farward > 0)
                     {
-                        _scale.x = scale.x; ;
+                        _scale.x = scale.x;
                     }
                 }
                 
@@ -214,9 +214,7 @@ public class 新血姬player : MonoBehaviour
                     // first 24 steps.
                     if (atk_timer < 25)
                     {
-                        {
-                            rb.velocity = new Vector2(0.3f * rb.velocity.x, rb.velocity.y);
-                        }
+                        rb.velocity = new Vector2(0.3f * rb.velocity.x, rb.velocity.y);
                     }
                 }
                 

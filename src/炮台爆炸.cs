@@ -18,7 +18,7 @@ public class 炮台爆炸 : MonoBehaviour
     {
         if(hp<=0)
         {
-            GameObject explosion_clone = Instantiate(explosion, transform.position, transform.rotation);
+            Instantiate(explosion, transform.position, transform.rotation);
             Destroy(gameObject);
         }
     }
