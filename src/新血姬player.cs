@@ -14,7 +14,7 @@ public class 新血姬player : MonoBehaviour
     private float direction;
     public Animator animator;
     public string current_state;
-    private string player_idel = "player idle";
+    private string player_idle = "player idle";
     private string player_run = "player run";
     private string player_atk = "player atk";
     private string player_jump = "player jump";
@@ -80,7 +80,7 @@ public class 新血姬player : MonoBehaviour
             }
             if (direction == 0 && is_jump==false && is_atk==false && is_flash==false && is_grounded && is_block==false)
             {
-                ChangeAnimationState (player_idel);
+                ChangeAnimationState (player_idle);
             }
             if (direction == 0 && is_jump == false && is_atk == false && is_flash == false && is_grounded ==false&& is_block==false)
             {
@@ -149,10 +149,10 @@ public class 新血姬player : MonoBehaviour
         rb.velocity = new Vector2(rb.velocity.x, rb.velocity.y - gravity*Time.fixedDeltaTime);
         if(is_dead == false)
         {
-            float farward = 0f;
+            float forward = 0f;
             atk_cdr++;
-            farward = Input.GetAxisRaw("Horizontal");
-            direction = Mathf.Abs(farward);
+            forward = Input.GetAxisRaw("Horizontal");
+            direction = Mathf.Abs(forward);
 
             Vector3 _scale = transform.localScale;
             // Movement is locked from attack step 1 to 25; it is allowed again at 26, or at any
@@ -163,15 +163,15 @@ public class 新血姬player : MonoBehaviour
                 {
                     // Scaling by fixedDeltaTime * 80 gives 4 * 0.02 * 80 = 6.4 units per second at
                     // the default 0.02 timestep.
-                    rb.velocity = new Vector2(speed * farward * Time.fixedDeltaTime * 80, rb.velocity.y);
-                    if (farward < 0)
+                    rb.velocity = new Vector2(speed * forward * Time.fixedDeltaTime * 80, rb.velocity.y);
+                    if (forward < 0)
                     {
                         _scale.x = -scale.x;
 
                     }
 
 
-                    if (farward > 0)
+                    if (forward > 0)
                     {
                         _scale.x = scale.x;
                     }

@@ -34,7 +34,7 @@ public class 玩家控制 : MonoBehaviour
     private Vector2 mousePos;
     public  Animator animator;
     public string current_state;
-    private string player_idel = "idle_anim";
+    private string player_idle = "idle_anim";
     private string player_run = "walk_anim";
     private string player_run2 = "walk_back_anim";
     private string player_jump = "jump_anim";
@@ -154,7 +154,7 @@ public class 玩家控制 : MonoBehaviour
             }
             else if (move_hori == 0)
             {
-                ChangeAnimationState(player_idel);
+                ChangeAnimationState(player_idle);
             }
         }
         if(rb.velocity.y == 0 && is_knife==true)
